@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using IxraTec;
 using System.Runtime.CompilerServices;
+using IxraTecActual = IxraTec.GeometryUtil;
 
 namespace IxraTec {
     [ComVisible(true)]

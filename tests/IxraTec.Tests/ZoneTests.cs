@@ -1,0 +1,140 @@
+using System;
+using IxraTec;
+using Xunit;
+
+namespace IxraTec.Tests
+{
+    public class ZoneTests
+    {
+        private readonly DorleviaScriptHelper helper = new DorleviaScriptHelper();
+
+        private PointArray Square(double minX, double minY, double maxX, double maxY)
+        {
+            PointArray square = helper.CreatePointArray();
+            square.AddPointXY(minX, minY);
+            square.AddPointXY(maxX, minY);
+            square.AddPointXY(maxX, maxY);
+            square.AddPointXY(minX, maxY);
+            square.Close();
+            return square;
+        }
+
+        private static double Area(PointArray zone)
+        {
+            double twiceArea = 0;
+            for (int i = 0; i + 1 < zone.NumPoints; i++)
+            {
+                twiceArea += zone.Get(i).x * zone.Get(i + 1).y - zone.Get(i + 1).x * zone.Get(i).y;
+            }
+            return Math.Abs(twiceArea / 2);
+        }
+
+        [Fact]
+        public void ZonePointsAreAddedRemovedClosedBoundedAndCopied()
+        {
+            PointArray zone = helper.CreatePointArray();
+            zone.AddPointXY(1, 0);
+            zone.AddPointPolar(2, 90);
+            zone.AddPoint(helper.CreatePointXY(-3, -1));
+            zone.AddPointXY(9, 9);
+            zone.RemoveAt(3);
+            Assert.Equal(3, zone.NumPoints);
+            Assert.Null(zone.Get(3));
+            zone.Close();
+            Check.XY(1, 0, zone.Get(3));
+            Check.XY(0, 2, zone.Get(1));
+            Check.Bounds(-3, -1, 1, 2, zone);
+
+            zone.Name = "Zone 2";
+            zone.DorleviaCharReach = 5;
+            zone.DorleviaSetDirectionReverse();
+            PointArray copy = helper.CreatePointArray();
+            copy.Copy(zone);
+            zone.Get(0).x = 7;
+            Assert.Equal(4, copy.NumPoints);
+            Check.XY(1, 0, copy.Get(0));
+            Assert.Equal("Zone 2", copy.Name);
+            Assert.Equal(5, copy.DorleviaCharReach);
+            Assert.True(copy.IsReverse());
+
+            copy.DorleviaSetDirectionForward();
+            Assert.True(copy.IsForward() && zone.IsReverse());
+            copy.DorleviaSetDirectionNonDirectional();
+            Assert.True(copy.IsNonDirectional());
+            copy.DorleviaSetDirectionOff();
+            Assert.True(copy.IsOff());
+            Assert.Equal(0, copy.DorleviaGetDirection());
+        }
+
+        [Fact]
+        public void ArcsRunFromTheStartAngleToTheEndAngle()
+        {
+            PointArray arc = helper.CreatePointArray();
+            arc.AddArcPointsFromCenterXY(1, 1, 2, 0, 90, false);
+            Check.XY(3, 1, arc.Get(0));
+            Check.XY(1 + Math.Sqrt(2), 1 + Math.Sqrt(2), arc.Get(45));
+            Check.XY(1, 3, arc.Get(arc.NumPoints - 1));
+
+            PointArray clockwise = helper.CreatePointArray();
+            clockwise.AddArcPointsFromCenterXY(0, 0, 1, 90, 0, true);
+            Check.XY(0, 1, clockwise.Get(0));
+            Check.XY(Math.Sqrt(0.5), Math.Sqrt(0.5), clockwise.Get(45));
+            Check.XY(1, 0, clockwise.Get(clockwise.NumPoints - 1));
+
+            PointArray between = helper.CreatePointArray();
+            between.AddArcPointsFrom2XYPoints(1, 0, -1, 0, 1);
+            Check.XY(1, 0, between.Get(0));
+            Check.XY(0, 1, between.Get(90));
+            Check.XY(-1, 0, between.Get(between.NumPoints - 1));
+        }
+
+        [Fact]
+        public void MhoAndLensSpanTheirReachAlongTheAngle()
+        {
+            PointArray mho = helper.CreateMho(10, 90, 2);
+            Assert.Equal(361, mho.NumPoints);
+            Check.Bounds(-5, -2, 5, 8, mho);
+
+            Check.Bounds(-2, 0, 2, 10, helper.CreateLensTomato(10, 90, 0, 2), 2);
+            Check.Bounds(-2, -1, 2, 10, helper.CreateLensTomato(10, 90, 1, 2), 2);
+            Assert.Equal("Zone 1", helper.CreateZone("Zone 1").Name);
+        }
+
+        [Fact]
+        public void ReachAtAnAngleAndCrossingsWithASegment()
+        {
+            PointArray mho = helper.CreateMho(10, 90, 0);
+            Assert.Equal(10, mho.GetZAtAngle(90), 3);
+            Assert.Equal(8.660, mho.GetZAtAngle(60), 3);
+            Assert.Equal(0, mho.GetZAtAngle(-90));
+            Assert.Equal(0, helper.CreatePointArray().GetZAtAngle(0));
+
+            LineSegment across = helper.CreateLineSegment();
+            across.SetFromPoints(helper.CreatePointXY(-10, 3), helper.CreatePointXY(10, 3));
+            Point[] crossings = mho.FindIntersections(across);
+            Assert.Equal(2, crossings.Length);
+            Array.Sort(crossings, (a, b) => a.x.CompareTo(b.x));
+            Check.XY(-Math.Sqrt(21), 3, crossings[0], 2);
+            Check.XY(Math.Sqrt(21), 3, crossings[1], 2);
+        }
+
+        [Fact]
+        public void PolygonsIntersectUniteSubtractAndXor()
+        {
+            PointArray a = Square(0, 0, 2, 2);
+            PointArray b = Square(1, 1, 3, 3);
+            a.Name = "Zone 1";
+
+            PointArray intersection = a.ClipIntersection(b);
+            Assert.Equal(1, Area(intersection), 6);
+            Check.Bounds(1, 1, 2, 2, intersection);
+            Assert.Equal("Zone 1", intersection.Name);
+            Assert.Equal(7, Area(a.ClipUnion(b)), 6);
+            PointArray difference = a.ClipDifference(b);
+            Assert.Equal(3, Area(difference), 6);
+            Check.Bounds(0, 0, 2, 2, difference);
+            Assert.Equal(3, Area(a.ClipXor(b)), 6);
+            Assert.Equal(0, a.ClipIntersection(Square(5, 5, 6, 6)).NumPoints);
+        }
+    }
+}
