@@ -512,8 +512,8 @@ namespace IxraTec {
                 point1Y = line.fX(corner1.x);
                 point2Y = line.fX(corner2.x);
 
-                // For a horizontal edge, a corner joins the clip when the line passes on the far
-                // side of it, judged by the direction the edge runs.
+                // For a horizontal edge, a corner joins the clip when the line passes on the inside
+                // of it, judged by the direction the edge runs.
                 val1 = corner1.x > corner2.x ? point1Y < corner1.y : point1Y > corner1.y;
                 val2 = corner1.x > corner2.x ? point2Y < corner2.y : point2Y > corner2.y;
             }
@@ -524,8 +524,8 @@ namespace IxraTec {
 
                 // For a vertical edge the same test is made against x. The line is evaluated with
                 // fY at each corner's y.
-                val1 = corner1.y > corner2.y ? intersectX < corner1.x : intersectX > corner1.x;
-                val2 = corner1.y > corner2.y ? intersectY < corner2.x : intersectY > corner2.x;
+                val1 = corner1.y > corner2.y ? intersectX > corner1.x : intersectX < corner1.x;
+                val2 = corner1.y > corner2.y ? intersectY > corner2.x : intersectY < corner2.x;
             }
 
             if(val1 == true) {
@@ -535,9 +535,11 @@ namespace IxraTec {
                 clip.AddPointXY(intersectX, point1Y);
             }
 
+            // The ring runs intersection 1, corner 1, corner 2, intersection 2, so it never crosses
+            // itself.
             if(val2 == true) {
-                clip.AddPointXY(intersectY, point2Y);
                 clip.AddPointXY(corner2.x, corner2.y);
+                clip.AddPointXY(intersectY, point2Y);
             } else {
                 clip.AddPointXY(intersectY, point2Y);
             }
