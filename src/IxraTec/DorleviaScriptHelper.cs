@@ -183,7 +183,6 @@ namespace IxraTec {
         }
         /// <summary>
         /// On a vertical line y is not a function of x, so the input is returned as the output.
-        /// SetFromLine relies on this to span y from -minMax to minMax.
         /// </summary>
         public double fX(double x) {
             double y;
@@ -282,14 +281,15 @@ namespace IxraTec {
             SetFromLine((Line)srcLineSegment, minMax);
         }
         /// <summary>
-        /// The endpoints are taken at y = ±minMax. A vertical line keeps x = fixedX, and a
-        /// horizontal line instead spans x = ±minMax.
+        /// The endpoints are taken at y = ±minMax, at the x where the line reaches them, so they lie
+        /// on the line. A vertical line keeps x = fixedX, and a horizontal line instead spans x =
+        /// ±minMax at y = Offset.
         /// </summary>
         public void SetFromLine(Line srcLineSegment, double minMax) {
             PtA.x = srcLineSegment.fY(-minMax);
-            PtA.y = srcLineSegment.fX(-minMax);
+            PtA.y = srcLineSegment.Slope == 0 ? srcLineSegment.Offset : -minMax;
             PtB.x = srcLineSegment.fY(minMax);
-            PtB.y = srcLineSegment.fX(minMax);
+            PtB.y = srcLineSegment.Slope == 0 ? srcLineSegment.Offset : minMax;
         }
 
         public void SetFromPoints(object point1, object point2) {
@@ -358,7 +358,7 @@ namespace IxraTec {
             }
  
             // Check if the intersection point is within the bounds of both line segments
-            if (IsInsideLine(this, intersectionX, intersectionY) && IsInsideLine(otherLineSegment, intersectionX, intersectionY))
+            if (IsInsideLine(this, intersectionX, intersectionY, tolerance) && IsInsideLine(otherLineSegment, intersectionX, intersectionY, tolerance))
             {
                 // The point of intersection is within both segments
                 return new Point { x = intersectionX, y = intersectionY };
@@ -369,12 +369,12 @@ namespace IxraTec {
         }
 
         // Check if the point (x,y) is within the bounds of the line segment
-        private static bool IsInsideLine(LineSegment segment, double x, double y)
+        private static bool IsInsideLine(LineSegment segment, double x, double y, double tolerance)
         {
-            // This is an inclusive bounding-box test on both axes, with no tolerance, so a
-            // crossing exactly at an endpoint counts.
-            return ((x >= segment.PtA.x && x <= segment.PtB.x) || (x >= segment.PtB.x && x <= segment.PtA.x)) &&
-                   ((y >= segment.PtA.y && y <= segment.PtB.y) || (y >= segment.PtB.y && y <= segment.PtA.y));
+            // This is an inclusive bounding-box test on both axes, widened by tolerance, so a
+            // crossing at an endpoint counts even when rounding puts it a hair outside the box.
+            return ((x >= segment.PtA.x - tolerance && x <= segment.PtB.x + tolerance) || (x >= segment.PtB.x - tolerance && x <= segment.PtA.x + tolerance)) &&
+                   ((y >= segment.PtA.y - tolerance && y <= segment.PtB.y + tolerance) || (y >= segment.PtB.y - tolerance && y <= segment.PtA.y + tolerance));
         }
     }
 

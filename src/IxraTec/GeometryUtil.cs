@@ -135,9 +135,9 @@ namespace IxraTec
 
         public static double CleanUpAngle(double degrees)
         {
-            // C# % keeps the sign of the dividend: 370 gives 10 but -370 gives -10, so results lie
-            // in (-360, 360).
-            degrees %= 360;
+            // C# % keeps the sign of the dividend, so 360 is added before the second % to bring
+            // results into [0, 360): 370 gives 10 and -90 gives 270.
+            degrees = (degrees % 360 + 360) % 360;
             return degrees;
         }
 

@@ -68,6 +68,25 @@ namespace IxraTec.Tests
         }
 
         [Fact]
+        public void LineAtMinus90DegreesIsVertical()
+        {
+            Line minus90 = helper.CreateLine();
+            minus90.SetDegreeXOffset(-90, 0.5);
+            Line horizontal = helper.CreateLine();
+            horizontal.SetDegreeOffset(0, 0.25);
+            Check.XY(0.5, 0.25, minus90.FindIntersection(horizontal));
+
+            PointArray zone = helper.CreatePointArray();
+            zone.AddPointXY(-1, -1);
+            zone.AddPointXY(1, -1);
+            zone.AddPointXY(0, 1);
+            zone.Close();
+            zone.ClipTop(minus90);
+            Assert.Equal(4, zone.NumPoints);
+            Check.XY(0, 1, zone.Get(2));
+        }
+
+        [Fact]
         public void SegmentsCrossOnlyWithinBothEnds()
         {
             LineSegment rising = helper.CreateLineSegment();

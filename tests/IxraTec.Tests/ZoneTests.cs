@@ -101,21 +101,45 @@ namespace IxraTec.Tests
         }
 
         [Fact]
-        public void ReachAtAnAngleAndCrossingsWithASegment()
+        public void ReachAtEveryAngleMeetsTheOutline()
         {
-            PointArray mho = helper.CreateMho(10, 90, 0);
-            Assert.Equal(10, mho.GetZAtAngle(90), 3);
-            Assert.Equal(8.660, mho.GetZAtAngle(60), 3);
-            Assert.Equal(0, mho.GetZAtAngle(-90));
             Assert.Equal(0, helper.CreatePointArray().GetZAtAngle(0));
+            PointArray square = Square(-1, -1, 1, 1);
+            PointArray mho = helper.CreateMho(10, 75, 0);
+            for (double angle = 0; angle < 360; angle += 0.5)
+            {
+                double toEdge = 1 / Math.Max(Math.Abs(Math.Cos(angle * Math.PI / 180)), Math.Abs(Math.Sin(angle * Math.PI / 180)));
+                Assert.Equal(toEdge, square.GetZAtAngle(angle), 3);
+                double toCircle = Math.Max(0, 10 * Math.Cos((angle - 75) * Math.PI / 180));
+                Assert.True(Math.Abs(toCircle - mho.GetZAtAngle(angle)) < 0.1, $"mho reach at {angle}: {mho.GetZAtAngle(angle)}");
+            }
+        }
 
-            LineSegment across = helper.CreateLineSegment();
-            across.SetFromPoints(helper.CreatePointXY(-10, 3), helper.CreatePointXY(10, 3));
-            Point[] crossings = mho.FindIntersections(across);
-            Assert.Equal(2, crossings.Length);
-            Array.Sort(crossings, (a, b) => a.x.CompareTo(b.x));
-            Check.XY(-Math.Sqrt(21), 3, crossings[0], 2);
-            Check.XY(Math.Sqrt(21), 3, crossings[1], 2);
+        [Fact]
+        public void CrossingsWithASegmentSpanningALine()
+        {
+            Line lineAngle = helper.CreateLine();
+            lineAngle.SetDegreeXY(75, 0, 0);
+            LineSegment alongLine = helper.CreateLineSegment();
+            alongLine.SetFromLine(lineAngle, 10);
+            Check.XY(-2.679, -10, alongLine.PtA);
+            Check.XY(2.679, 10, alongLine.PtB);
+
+            Point[] crossings = helper.CreateMho(10, 75, 0).FindIntersections(alongLine);
+            Array.Sort(crossings, (a, b) => a.Mag.CompareTo(b.Mag));
+            Check.XY(0, 0, crossings[0]);
+            Check.XY(2.588, 9.659, crossings[crossings.Length - 1]);
+
+            Line vertical = helper.CreateLine();
+            vertical.SetDegreeXOffset(90, 3);
+            alongLine.SetFromLine(vertical, 10);
+            Check.XY(3, -10, alongLine.PtA);
+            Check.XY(3, 10, alongLine.PtB);
+            Line horizontal = helper.CreateLine();
+            horizontal.SetDegreeOffset(0, 2);
+            alongLine.SetFromLine(horizontal, 10);
+            Check.XY(-10, 2, alongLine.PtA);
+            Check.XY(10, 2, alongLine.PtB);
         }
 
         [Fact]
