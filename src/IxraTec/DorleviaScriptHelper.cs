@@ -644,8 +644,7 @@ namespace IxraTec {
         public PointArray ClipIntersection(object otherPointArray) {
             Paths64 sourcePolygons = ToPaths64();
             Paths64 clipPolygons = ((PointArray)otherPointArray).ToPaths64();
-            // NonZero fill rule; the result carries this shape's name, direction and Dorlevia values,
-            // but not DorleviaValidateZoneForAscending.
+            // NonZero fill rule; the result carries this shape's name, direction and Dorlevia values.
             Paths64 resultPolygons = Clipper.Intersect(sourcePolygons, clipPolygons, FillRule.NonZero);
             PointArray destPolygon = new PointArray();
             destPolygon.CopyNoPoints(this);
@@ -843,6 +842,7 @@ namespace IxraTec {
             this.DorleviaCharReach = srcPointArray.DorleviaCharReach;
             this.DorleviaCharAngle = srcPointArray.DorleviaCharAngle;
             this.DorleviaQuickSetResistiveAngle = srcPointArray.DorleviaQuickSetResistiveAngle;
+            this.DorleviaValidateZoneForAscending = srcPointArray.DorleviaValidateZoneForAscending;
         }
 
         public void CopyPoints(object srcPointArray) {

@@ -47,6 +47,7 @@ namespace IxraTec.Tests
 
             zone.Name = "Zone 2";
             zone.DorleviaCharReach = 5;
+            zone.DorleviaValidateZoneForAscending = false;
             zone.DorleviaSetDirectionReverse();
             PointArray copy = helper.CreatePointArray();
             copy.Copy(zone);
@@ -55,6 +56,7 @@ namespace IxraTec.Tests
             Check.XY(1, 0, copy.Get(0));
             Assert.Equal("Zone 2", copy.Name);
             Assert.Equal(5, copy.DorleviaCharReach);
+            Assert.False(copy.DorleviaValidateZoneForAscending);
             Assert.True(copy.IsReverse());
 
             copy.DorleviaSetDirectionForward();
