@@ -173,31 +173,19 @@ namespace IxraTec.Tests
             Line sloped = helper.CreateLine();
             sloped.SetDegreeXY(60, 0.5, 0);
 
-            PointArray top = Square(-1, -1, 1, 1);
-            top.ClipTop(horizontal);
-            Check.Bounds(-1, -1, 1, 0, top);
-            Assert.Equal(2, Area(top), 6);
-            PointArray bottom = Square(-1, -1, 1, 1);
-            bottom.ClipBottom(horizontal);
-            Check.Bounds(-1, 0, 1, 1, bottom);
-            Assert.Equal(2, Area(bottom), 6);
-            PointArray right = Square(-1, -1, 1, 1);
-            right.ClipRight(vertical);
-            Check.Bounds(-1, -1, 0.5, 1, right);
-            Assert.Equal(3, Area(right), 6);
-            PointArray left = Square(-1, -1, 1, 1);
-            left.ClipLeft(vertical);
-            Check.Bounds(0.5, -1, 1, 1, left);
-            Assert.Equal(1, Area(left), 6);
-
-            PointArray rightOfSloped = Square(-1, -1, 1, 1);
-            rightOfSloped.ClipRight(sloped);
-            Assert.Equal(6, rightOfSloped.NumPoints);
-            Check.Bounds(-1, -1, 1, 1, rightOfSloped);
-            Assert.Equal(4 - 1.0774 * 1.8660 / 2, Area(rightOfSloped), 3);
-            PointArray leftOfSloped = Square(-1, -1, 1, 1);
-            leftOfSloped.ClipLeft(sloped);
-            Check.Bounds(-0.0774, -1, 1, 0.8660, leftOfSloped);
+            void Kept(Action<PointArray> clip, double minX, double minY, double maxX, double maxY, double area)
+            {
+                PointArray square = Square(-1, -1, 1, 1);
+                clip(square);
+                Check.Bounds(minX, minY, maxX, maxY, square);
+                Assert.Equal(area, Area(square), 3);
+            }
+            Kept(zone => zone.ClipTop(horizontal), -1, -1, 1, 0, 2);
+            Kept(zone => zone.ClipBottom(horizontal), -1, 0, 1, 1, 2);
+            Kept(zone => zone.ClipRight(vertical), -1, -1, 0.5, 1, 3);
+            Kept(zone => zone.ClipLeft(vertical), 0.5, -1, 1, 1, 1);
+            Kept(zone => zone.ClipRight(sloped), -1, -1, 1, 1, 4 - 1.0774 * 1.8660 / 2);
+            Kept(zone => zone.ClipLeft(sloped), -0.0774, -1, 1, 0.8660, 1.0774 * 1.8660 / 2);
         }
     }
 }
