@@ -110,10 +110,12 @@ namespace IxraTec.Tests
             PointArray mho = helper.CreateMho(10, 75, 0);
             for (double angle = 0; angle < 360; angle += 0.5)
             {
-                double toEdge = 1 / Math.Max(Math.Abs(Math.Cos(angle * Math.PI / 180)), Math.Abs(Math.Sin(angle * Math.PI / 180)));
+                double radians = angle * Math.PI / 180;
+                double toEdge = 1 / Math.Max(Math.Abs(Math.Cos(radians)), Math.Abs(Math.Sin(radians)));
                 Assert.Equal(toEdge, square.GetZAtAngle(angle), 3);
                 double toCircle = Math.Max(0, 10 * Math.Cos((angle - 75) * Math.PI / 180));
-                Assert.True(Math.Abs(toCircle - mho.GetZAtAngle(angle)) < 0.1, $"mho reach at {angle}: {mho.GetZAtAngle(angle)}");
+                double mhoReach = mho.GetZAtAngle(angle);
+                Assert.True(Math.Abs(toCircle - mhoReach) < 0.1, $"mho reach at {angle}: {mhoReach}");
             }
         }
 
