@@ -552,9 +552,13 @@ namespace IxraTec {
         }
 
         private void ClipWithLine(Line line, SimpleClipDir dir) {
-            // The bounds are scaled by 1.1 away from the origin so the clip box reaches past the
-            // shape.
+            // The bounds are scaled by 1.1 away from the origin and take in the origin, so the clip
+            // box reaches past the shape even when the shape lies away from the origin.
             Bounds bounds = GetBoundsWithMult(1.1);
+            bounds.MinX = Math.Min(bounds.MinX, 0);
+            bounds.MinY = Math.Min(bounds.MinY, 0);
+            bounds.MaxX = Math.Max(bounds.MaxX, 0);
+            bounds.MaxY = Math.Max(bounds.MaxY, 0);
             PointArray clip = new PointArray();
 
             switch(dir) {

@@ -188,6 +188,10 @@ namespace IxraTec.Tests
             Kept(zone => zone.ClipLeft(vertical), 0.5, -1, 1, 1, 1);
             Kept(zone => zone.ClipRight(sloped), -1, -1, 1, 1, 4 - 1.0774 * 1.8660 / 2);
             Kept(zone => zone.ClipLeft(sloped), -0.0774, -1, 1, 0.8660, 1.0774 * 1.8660 / 2);
+
+            PointArray awayFromOrigin = Square(1, -1, 3, 1);
+            awayFromOrigin.ClipBottom(horizontal);
+            Check.Bounds(1, 0, 3, 1, awayFromOrigin);
         }
     }
 }
