@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using IxraTec;
 using System.Runtime.CompilerServices;
-using IxraTecActual = IxraTec.GeometryUtil;
 
 namespace IxraTec {
     [ComVisible(true)]
@@ -36,15 +35,15 @@ namespace IxraTec {
         }
 
         public Point CreatePointOnLine(object point1, object point2, double distanceFromPoint2AwayFromPoint1) {
-            return IxraTecActual.CreatePointOnLine((Point)point1, (Point)point2, distanceFromPoint2AwayFromPoint1);
+            return GeometryUtil.CreatePointOnLine((Point)point1, (Point)point2, distanceFromPoint2AwayFromPoint1);
         }
 
         public Point CreatePerpPoint(object point1, object point2, double distanceFromPoint2, bool pt1ToPt2Right) {
-            return IxraTecActual.CreatePerpPoint((Point)point1, (Point)point2, distanceFromPoint2, pt1ToPt2Right);
+            return GeometryUtil.CreatePerpPoint((Point)point1, (Point)point2, distanceFromPoint2, pt1ToPt2Right);
         }
 
         public void CircleFrom3Pts(double xCoord1, double yCoord1, double xCoord2, double yCoord2, double xCoord3, double yCoord3, ref double retCenterX, ref double retCenterY, ref double retRadius) {
-            IxraTecActual.CircleFrom3Pts(xCoord1, yCoord1, xCoord2, yCoord2, xCoord3, yCoord3, ref retCenterX, ref retCenterY, ref retRadius);
+            GeometryUtil.CircleFrom3Pts(xCoord1, yCoord1, xCoord2, yCoord2, xCoord3, yCoord3, ref retCenterX, ref retCenterY, ref retRadius);
         }
 
         public Line CreateLine() {
@@ -72,7 +71,7 @@ namespace IxraTec {
         }
 
         public CustomDataSim GetCustomDataSim() {
-            return IxraTecActual.m_CustomData;
+            return GeometryUtil.m_CustomData;
         }
 
         public FaultType CreateFaultType(string name) {
@@ -117,7 +116,7 @@ namespace IxraTec {
             Point originalPoint = Point.CreateXY(0, 0);
             // With a non-zero offset, the start point is placed offset away from the origin on the
             // side opposite the reach point, so the lens extends behind the origin.
-            Point points = offset == 0 ? originalPoint : IxraTecActual.CreatePointOnLine(point, originalPoint, offset);
+            Point points = offset == 0 ? originalPoint : GeometryUtil.CreatePointOnLine(point, originalPoint, offset);
             lensArray.AddArcPointsFrom2XYPoints(points.x, points.y, point.x, point.y, centerWidth);
             lensArray.AddArcPointsFrom2XYPoints(point.x, point.y, points.x, points.y, centerWidth);
             return lensArray;
@@ -134,8 +133,8 @@ namespace IxraTec {
         public double Offset { get; set; }
         // phase of 0 will be a horizontal line, 90 a vertical line
         public void SetDegreeOffset(double degree, double offset) {
-            degree = IxraTecActual.CleanUpAngle(degree);
-            Slope = IxraTecActual.dTan(degree);
+            degree = GeometryUtil.CleanUpAngle(degree);
+            Slope = GeometryUtil.dTan(degree);
             Offset = offset;
             fixedX = 0;
             if (degree == 90 || degree == 270) {
@@ -149,8 +148,8 @@ namespace IxraTec {
         /// passes through (2,0).
         /// </summary>
         public void SetDegreeXOffset(double degree, double xOffset) {
-            degree = IxraTecActual.CleanUpAngle(degree);
-            Slope = IxraTecActual.dTan(degree);
+            degree = GeometryUtil.CleanUpAngle(degree);
+            Slope = GeometryUtil.dTan(degree);
             if (degree == 90 || degree == 270) {
                 fixedX = xOffset;
                 Slope = double.PositiveInfinity;
@@ -161,7 +160,7 @@ namespace IxraTec {
         }
 
         public void SetDegreeXY(double degree, double x, double y) {
-            degree = IxraTecActual.CleanUpAngle(degree);
+            degree = GeometryUtil.CleanUpAngle(degree);
             if (degree == 90 || degree == 270) {
                 Offset = 0;
                 fixedX = x;
@@ -169,7 +168,7 @@ namespace IxraTec {
             }
             else {
                 fixedX = 0;
-                Slope = IxraTecActual.dTan(degree);
+                Slope = GeometryUtil.dTan(degree);
                 // The line passes through (x,y): for example, 45 degrees through (1,3) gives slope
                 // 1 and offset 2.
                 Offset = -(Slope * x) + y;
@@ -436,7 +435,7 @@ namespace IxraTec {
                 Point point2 = i + 1 < m_PointArray.Count ? m_PointArray[i + 1] : m_PointArray[0];
 
                 lineSeg.SetFromPoints(point1, point2);
-                Point point = lineSeg.FindIntersection(intersectSeg, IxraTecActual.IntersectionZeroEpsilon);
+                Point point = lineSeg.FindIntersection(intersectSeg, GeometryUtil.IntersectionZeroEpsilon);
                 if(point != null) {
                     foundPoints.Add(point);
                 }
@@ -462,7 +461,7 @@ namespace IxraTec {
             // The probe is a segment from the origin out to LineToLineSegmentMinMax, so only
             // crossings on that side of the origin are counted.
             ls.PtA.Set(0, 0);   // essentially 0,0
-            ls.PtB.SetPolar(IxraTecActual.LineToLineSegmentMinMax, degrees);   //a infinite line
+            ls.PtB.SetPolar(GeometryUtil.LineToLineSegmentMinMax, degrees);   //a infinite line
 
             List<Point> points = FindIntersectionsList(ls);
             if(points == null || points.Count == 0) {
@@ -479,7 +478,7 @@ namespace IxraTec {
             // at 90 degrees gives crossings near 0 and 10, so the result is 10.
             foreach(Point point in points) {
                 mag = point.Mag;
-                if(mag > IxraTecActual.IntersectionZeroEpsilon) {
+                if(mag > GeometryUtil.IntersectionZeroEpsilon) {
                     break;
                 }
             }
@@ -815,11 +814,11 @@ namespace IxraTec {
             double perpX = (x1 + x2) / 2.0;
             double perpY = (y1 + y2) / 2.0;
             Point perpPoint = new Point { x = perpX, y = perpY }; // the perpPoint must go through pt1, or is the anchor for everything
-            Point perp = IxraTecActual.CreatePerpPoint(pt1, perpPoint, width, true);
+            Point perp = GeometryUtil.CreatePerpPoint(pt1, perpPoint, width, true);
             double centerX = 0;
             double centerY = 0;
             double radius = 0;
-            IxraTecActual.CircleFrom3Pts(x1, y1, x2, y2, perp.x, perp.y, ref centerX, ref centerY, ref radius);
+            GeometryUtil.CircleFrom3Pts(x1, y1, x2, y2, perp.x, perp.y, ref centerX, ref centerY, ref radius);
 
 
             double startAngle = Math.Atan2(y1 - centerY, x1 - centerX) * 180 / Math.PI;
