@@ -1,10 +1,7 @@
 using Clipper2Lib;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Runtime.InteropServices;
-using IxraTec;
-using System.Runtime.CompilerServices;
 
 namespace IxraTec {
     [ComVisible(true)]
@@ -607,7 +604,7 @@ namespace IxraTec {
         }
 
         private Paths64 ToPaths64() {
-            Paths64 polygons = new Clipper2Lib.Paths64(1); // we only ever copy one polygon in
+            Paths64 polygons = new Paths64(1); // we only ever copy one polygon in
             int size = m_PointArray.Count;
             Path64 polygon = new Path64(size);
             for(int i = 0; i < size; i++) {
@@ -635,8 +632,8 @@ namespace IxraTec {
             int pathSize = firstPath.Count;
             for (int i = 0; i < pathSize; i++) {
                 Point point = new Point();
-                point.x = (double)firstPath[i].X / (double)CLIPPER_PRECISION;
-                point.y = (double)firstPath[i].Y / (double)CLIPPER_PRECISION;
+                point.x = firstPath[i].X / CLIPPER_PRECISION;
+                point.y = firstPath[i].Y / CLIPPER_PRECISION;
                 m_PointArray.Add(point);
             }
 
@@ -714,10 +711,10 @@ namespace IxraTec {
                     ret.MaxY = p.y * dMult;
                 }
                 if(double.IsNaN(ret.MinX) || p.x * dMult < ret.MinX) {
-                    ret.MinX = p.x * dMult;;
+                    ret.MinX = p.x * dMult;
                 }
                 if(double.IsNaN(ret.MinY) || p.y * dMult < ret.MinY) {
-                    ret.MinY = p.y * dMult;;
+                    ret.MinY = p.y * dMult;
                 }
             }
 

@@ -1,5 +1,4 @@
 using System;
-using Clipper2Lib;
 
 namespace IxraTec
 {
