@@ -109,13 +109,13 @@ namespace IxraTec {
         /// </summary>
         public PointArray CreateLensTomato(double reach, double mta, double offset, double centerWidth) {
             PointArray lensArray = new PointArray();
-            Point point = Point.CreatePolar(reach, mta);
-            Point originalPoint = Point.CreateXY(0, 0);
+            Point reachPoint = Point.CreatePolar(reach, mta);
+            Point origin = Point.CreateXY(0, 0);
             // With a non-zero offset, the start point is placed offset away from the origin on the
             // side opposite the reach point, so the lens extends behind the origin.
-            Point points = offset == 0 ? originalPoint : GeometryUtil.CreatePointOnLine(point, originalPoint, offset);
-            lensArray.AddArcPointsFrom2XYPoints(points.x, points.y, point.x, point.y, centerWidth);
-            lensArray.AddArcPointsFrom2XYPoints(point.x, point.y, points.x, points.y, centerWidth);
+            Point startPoint = offset == 0 ? origin : GeometryUtil.CreatePointOnLine(reachPoint, origin, offset);
+            lensArray.AddArcPointsFrom2XYPoints(startPoint.x, startPoint.y, reachPoint.x, reachPoint.y, centerWidth);
+            lensArray.AddArcPointsFrom2XYPoints(reachPoint.x, reachPoint.y, startPoint.x, startPoint.y, centerWidth);
             return lensArray;
         }
     }
@@ -497,47 +497,47 @@ namespace IxraTec {
             }
 
             // start with the corners, then move to the fX|fY
-            double intersectX = corner1.x;
-            double intersectY = corner2.x;
-            double point1Y = corner1.y;
-            double point2Y = corner2.y;
-            bool val1 = false;
-            bool val2 = false;
+            double intersect1X = corner1.x;
+            double intersect2X = corner2.x;
+            double intersect1Y = corner1.y;
+            double intersect2Y = corner2.y;
+            bool addCorner1 = false;
+            bool addCorner2 = false;
 
             if(corner1.x != corner2.x) {
-                point1Y = line.fX(corner1.x);
-                point2Y = line.fX(corner2.x);
+                intersect1Y = line.fX(corner1.x);
+                intersect2Y = line.fX(corner2.x);
 
                 // For a horizontal edge, a corner joins the clip when the line passes on the inside
                 // of it, judged by the direction the edge runs.
-                val1 = corner1.x > corner2.x ? point1Y < corner1.y : point1Y > corner1.y;
-                val2 = corner1.x > corner2.x ? point2Y < corner2.y : point2Y > corner2.y;
+                addCorner1 = corner1.x > corner2.x ? intersect1Y < corner1.y : intersect1Y > corner1.y;
+                addCorner2 = corner1.x > corner2.x ? intersect2Y < corner2.y : intersect2Y > corner2.y;
             }
 
             if(corner1.y != corner2.y) {
-                intersectX = line.fY(corner1.y);
-                intersectY = line.fY(corner2.y);
+                intersect1X = line.fY(corner1.y);
+                intersect2X = line.fY(corner2.y);
 
                 // For a vertical edge the same test is made against x. The line is evaluated with
                 // fY at each corner's y.
-                val1 = corner1.y > corner2.y ? intersectX > corner1.x : intersectX < corner1.x;
-                val2 = corner1.y > corner2.y ? intersectY > corner2.x : intersectY < corner2.x;
+                addCorner1 = corner1.y > corner2.y ? intersect1X > corner1.x : intersect1X < corner1.x;
+                addCorner2 = corner1.y > corner2.y ? intersect2X > corner2.x : intersect2X < corner2.x;
             }
 
-            if(val1 == true) {
-                clip.AddPointXY(intersectX, point1Y);
+            if(addCorner1 == true) {
+                clip.AddPointXY(intersect1X, intersect1Y);
                 clip.AddPointXY(corner1.x, corner1.y);
             } else {
-                clip.AddPointXY(intersectX, point1Y);
+                clip.AddPointXY(intersect1X, intersect1Y);
             }
 
             // The ring runs intersection 1, corner 1, corner 2, intersection 2, so it never crosses
             // itself.
-            if(val2 == true) {
+            if(addCorner2 == true) {
                 clip.AddPointXY(corner2.x, corner2.y);
-                clip.AddPointXY(intersectY, point2Y);
+                clip.AddPointXY(intersect2X, intersect2Y);
             } else {
-                clip.AddPointXY(intersectY, point2Y);
+                clip.AddPointXY(intersect2X, intersect2Y);
             }
 
             clip.Close();
@@ -729,14 +729,14 @@ namespace IxraTec {
             m_PointArray.Add((Point)point);
         }
         public void AddPointXY(double x, double y) {
-            Point ActualPoint = new Point();
-            ActualPoint.Set(x, y);
-            m_PointArray.Add(ActualPoint);
+            Point point = new Point();
+            point.Set(x, y);
+            m_PointArray.Add(point);
         }
         public void AddPointPolar(double mag, double phase) {
-            Point ActualPoint = new Point();
-            ActualPoint.SetPolar(mag, phase);
-            m_PointArray.Add(ActualPoint);
+            Point point = new Point();
+            point.SetPolar(mag, phase);
+            m_PointArray.Add(point);
         }
 
         public void RemoveAt(int ndx) {
