@@ -154,8 +154,7 @@ public class Point
         // 180, the half circle the variable name marks, rather than by subtracting x and y
         // directly.
         halfCirclePoint.SetPolar( 1, 180 );
-        var newPointB = point1 + halfCirclePoint * point2;
-        return newPointB;
+        return point1 + halfCirclePoint * point2;
     }
 
     /// <summary>
