@@ -1,4 +1,3 @@
-using IxraTec;
 using Xunit;
 
 namespace IxraTec.Tests

@@ -1,5 +1,4 @@
 using System;
-using IxraTec;
 using Xunit;
 
 namespace IxraTec.Tests
